@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class RollingBallsHandler : MonoBehaviour {
+  public GameObject rollingBalls;
+
+  public RollingBallsHandler () {
+  }
+
+  // Use this for initialization
+  void Start () {
+		
+	}
+
+  public void OnTriggerEnter(Collider colinfo){
+    if (colinfo.tag == "Player") {
+      // Needs rollingBalls assigned; repeat entries leave them active.
+      rollingBalls.SetActive (true);
+    }
+  }
+
+}
