@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FreeModeHandler : MonoBehaviour
+{
+    public GTimer _gtimer;
+}
