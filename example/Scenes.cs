@@ -97,7 +97,7 @@ public static class Scenes
         play._playerTransform = Enumerable.Range(1, 10).Select(i => Make("StartPoint" + i, true, "Untagged", 100 + 10 * i, 0, -50).transform).ToArray();
 
         // Enemies are on layer 13 for the auto-aim; Bike1 and the cars at x 0 stand on the guns'
-        // lines of fire, and the wall hides Bike2 from the second gun.
+        // lines of fire, Bike2 is the nearest to the robot, and the wall hides Bike3 and EnemyCar2.
         var bars = Many("EnemyHealthBar", 4);
         foreach (var healthBar in bars) healthBar.With<Image>();
         GameObject Enemy(string name, float x, float z, int barIndex)
@@ -108,8 +108,8 @@ public static class Scenes
             enemy.With<EnemyHandler>()._healthBar = bars[barIndex].GetComponent<Image>();
             return enemy;
         }
-        play._enemyBikes = new[] { Enemy("Bike1", 0, 30, 0), Enemy("Bike2", 25, -5, 1), Enemy("Bike3", -20, 10, 2) };
-        play._enemyCars = new[] { Enemy("EnemyCar1", 0, 35, 0), Enemy("EnemyCar2", -25, 5, 1), Enemy("EnemyCar3", 0, 40, 2), Enemy("EnemyCar4", 0, 45, 3) };
+        play._enemyBikes = new[] { Enemy("Bike1", 0, 30, 0), Enemy("Bike2", -20, 10, 1), Enemy("Bike3", 25, -5, 2) };
+        play._enemyCars = new[] { Enemy("EnemyCar1", 0, 35, 0), Enemy("EnemyCar2", 25, -5, 1), Enemy("EnemyCar3", 0, 40, 2), Enemy("EnemyCar4", 0, 45, 3) };
         play._enemies = new[] { 1, 2, 3, 3, 3, 1, 2, 1, 1, 2 };
         Make("Wall", true, "Untagged", 12, 2, -2).With<Collider>().radius = 1;
 

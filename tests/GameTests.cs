@@ -240,4 +240,147 @@ public class GameTests
         Play("wait 0.1");
         Assert.Equal("MainMenu", Host.SceneName(Host.ActiveScene));
     }
+
+    [Fact]
+    public void SnowAndRainZonesShowTheirWeather()
+    {
+        Drive(1);
+        Play("enter Player1 SnowZone");
+        Assert.True(On("Snow") && !On("Rain"));
+        Play("enter Player1 RainZone");
+        Assert.True(On("Rain"));
+    }
+
+    [Fact]
+    public void CoinsPayOnceStayCollectedAndTheTenthEndsFreeMode()
+    {
+        Drive(1);
+        Play("enter Coin1 Vehicle1");
+        Assert.True(On("Coin1"));
+        Play("enter Coin1 Player1");
+        Assert.True(!On("Coin1") && !On("CoinMap1") && On("AddCoin_SFX"));
+        Assert.Equal(100, PlayerPrefs.GetInt("gold"));
+        Assert.Equal("100", TextOf("GoldText"));
+        Play("click GameDialogs OnRestartBtnPressed", "wait 0.1");
+        Assert.False(On("Coin1") || On("CoinMap1"));
+        Play("click GamePlay PlayGame", "wait 1", "click GamePlay SkipBtnPressed", "wait 0.1");
+        for (int i = 2; i <= 9; i++) Play("enter Coin" + i + " Player1");
+        Assert.False(On("SuccessDialog"));
+        Assert.True(Timer.TimerEnabled);
+        Play("enter Coin10 Player1");
+        Assert.True(On("SuccessDialog"));
+        Assert.False(Timer.TimerEnabled);
+        Assert.Equal(1000, PlayerPrefs.GetInt("gold"));
+        Assert.All(Enumerable.Range(1, 10), i => Assert.Equal(0, PlayerPrefs.GetInt("CoinStatus" + i)));
+    }
+
+    [Fact]
+    public void RemoveAdsTakesASuccessfulPurchase()
+    {
+        Start("GamePlay");
+        Assert.Contains("failed", Output(() => Play("click GamePlay RemoveAdsBtnPressed")));
+        Assert.True(On("RemoveAdsBtn"));
+        Assert.False(ConsoliGSSUtills.areAdsRemoved());
+        O("GamePlay").GetComponent<GamePlayHandler>().PurchaseSuccessful("remove_ads");
+        Assert.False(On("RemoveAdsBtn"));
+        Play("click GameDialogs OnNextBtnPressed", "wait 0.1");
+        Assert.False(On("RemoveAdsBtn"));
+    }
+
+    [Fact]
+    public void MinigunsFireAtTheEnemyOnTheirLine()
+    {
+        Drive(1);
+        Play("click GamePlay EnableEnemies true", "wait 0.1");
+        Assert.True(On("RedCrossHair") && !On("GreenCrossHair"));
+        Play("click Robot FireButtonState true", "wait 0.5");
+        Assert.Equal(0.7f, Fill("EnemyHealthBar1"), 2);
+        Assert.Equal(30, Host.Objects.Count(o => o.name == "HitEffect(Clone)"));
+        Assert.InRange(Host.Objects.Count(o => o.name == "Shell(Clone)"), 8, 10);
+        Assert.NotEqual(0, O("Barrel1").transform.rotation.eulerAngles.z);
+        Assert.True(O("Gun2").GetComponent<AudioSource>().isPlaying && O("Muzzle2").GetComponent<MeshRenderer>().enabled);
+        Assert.True(O("Tracer2").GetComponent<ParticleSystem>().emission.enabled);
+        Play("click Robot FireButtonState false", "wait 1.1");
+        Assert.Equal(0, Host.Objects.Count(o => o.name == "HitEffect(Clone)"));
+        Assert.False(O("Gun2").GetComponent<AudioSource>().isPlaying || O("Muzzle2").GetComponent<MeshRenderer>().enabled);
+        Assert.False(O("Tracer2").GetComponent<ParticleSystem>().emission.enabled);
+        Play("click Robot FireButtonState true", "wait 1.2");
+        Assert.False(On("Bike1"));
+    }
+
+    [Fact]
+    public void AutoAimTurnsToTheNearestEnemyInSight()
+    {
+        Drive(3);
+        Assert.Contains("Enemy not in range", Output(() => Play("click Gun1 AutoAimPressed")));
+        // Bike2 is nearer than Bike3 and Bike1.
+        Play("click GamePlay EnableEnemies true", "click Gun1 AutoAimPressed");
+        Assert.Equal(296.57f, O("Robot").transform.rotation.eulerAngles.y, 1);
+        // On level 7 the nearest, EnemyCar2, stands behind the wall.
+        Drive(7);
+        Play("click GamePlay EnableEnemies true");
+        Assert.Contains("Sight is blocked", Output(() => Play("click Gun2 AutoAimPressed")));
+        Assert.Equal(Quaternion.identity, O("Robot").transform.rotation);
+    }
+
+    [Fact]
+    public void ParkingZoneFillsItsBarForMyCarOnly()
+    {
+        Drive(1);
+        Play("enter ParkingZone Player1");
+        Assert.False(On("ParkingBar"));
+        Play("enter ParkingZone Vehicle1", "stay ParkingZone Vehicle1 1");
+        Assert.Equal(0.3f, Fill("ParkingBar"), 2);
+        Play("stay ParkingZone Vehicle1 2.5");
+        Assert.False(On("ParkingBar"));
+        Play("exit ParkingZone Vehicle1");
+        Assert.Equal(0, Fill("ParkingBar"));
+    }
+
+    [Fact]
+    public void RollingBallsTrapIsSprungByThePlayer()
+    {
+        Start("GamePlay");
+        Play("enter BallsTrap Vehicle1");
+        Assert.False(On("RollingBalls"));
+        Play("enter BallsTrap Player1");
+        Assert.True(On("RollingBalls"));
+    }
+
+    [Fact]
+    public void SoundEffectsSwitchThemselvesOff()
+    {
+        Start("GamePlay");
+        Play("click GamePlay PlayGame", "wait 1.9");
+        Assert.True(On("SoundBtn_SFX") && On("LevelSelection_BGM"));
+        Play("wait 0.2");
+        Assert.False(On("SoundBtn_SFX"));
+        Assert.True(On("LevelSelection_BGM"));
+    }
+
+    [Fact]
+    public void UnlockLabelShowsTheLevelCoinsOrTheVehiclePrice()
+    {
+        LevelSelectionHandler.lvlSlecVideo = false;
+        Start("MainMenu", ("CurrentLevel", 3), ("CurrentVehicle", 2));
+        Assert.Equal("15000", TextOf("UnlockCoins"));
+        LevelSelectionHandler.lvlSlecVideo = true;
+        O("UnlockCoins").SetActive(false);
+        O("UnlockCoins").SetActive(true);
+        Assert.Equal("2000", TextOf("UnlockCoins"));
+        LevelSelectionHandler.lvlSlecVideo = false;
+    }
+
+    [Fact]
+    public void VehicleDelegatesReachTheirSubscribers()
+    {
+        Start("GamePlay");
+        Assert.Same(O("VehicleDelegates").GetComponent<VehicleDelegates>(), VehicleDelegates.Instance);
+        Play("click GameDialogs OnRestartBtnPressed", "wait 0.1");
+        Assert.Same(O("VehicleDelegates").GetComponent<VehicleDelegates>(), VehicleDelegates.Instance);
+        bool hit = false;
+        VehicleDelegates.Instance.CarHit += () => hit = true;
+        VehicleDelegates.Instance.CarHit();
+        Assert.True(hit);
+    }
 }
