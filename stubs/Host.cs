@@ -130,9 +130,13 @@ namespace UnityEngine
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
             if (method == null) return null;
             var types = method.GetParameters().Select(p => p.ParameterType).ToArray();
-            args = args.Select((a, i) => types[i].IsInstanceOfType(a) ? a : Convert.ChangeType(a, types[i])).ToArray();
             object result = null;
-            Try(() => { result = method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null); return true; });
+            Try(() =>
+            {
+                args = args.Select((a, i) => types[i].IsInstanceOfType(a) ? a : Convert.ChangeType(a, types[i])).ToArray();
+                result = method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                return true;
+            });
             return result;
         }
 

@@ -74,7 +74,6 @@ namespace UnityEngine
             foreach (var b in components.OfType<MonoBehaviour>().ToList())
                 Host.Call(b, methodName, value == null ? new object[0] : new[] { value });
         }
-        public static GameObject Find(string name) => Host.Objects.FirstOrDefault(o => o.active && o.name == name);
 
         internal GameObject Clone()
         {
@@ -127,15 +126,15 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
 
         // Objects keep world positions; a parent only lists its children for GetChild.
-        public Vector3 localPosition { get => position; set => position = value; }
+        public Vector3 localPosition => position;
         public Transform GetChild(int index) => children[index];
         public void SetParent(Transform parent) => parent.children.Add(this);
         public void Rotate(Vector3 eulers) => rotation = rotation * Quaternion.Euler(eulers);
         public void LookAt(Vector3 worldPosition)
         {
             var d = worldPosition - position;
-            rotation = Quaternion.Euler(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)) * Quaternion.Rad2Deg,
-                MathF.Atan2(d.x, d.z) * Quaternion.Rad2Deg, 0f);
+            rotation = Quaternion.Euler(new Vector3(-MathF.Atan2(d.y, MathF.Sqrt(d.x * d.x + d.z * d.z)) * Quaternion.Rad2Deg,
+                MathF.Atan2(d.x, d.z) * Quaternion.Rad2Deg, 0f));
         }
     }
 
@@ -211,7 +210,6 @@ namespace UnityEngine
         // Unity's order: about z, then x, then y.
         public static Quaternion Euler(Vector3 e) =>
             Axis(e.y, new Vector3(0f, 1f, 0f)) * Axis(e.x, new Vector3(1f, 0f, 0f)) * Axis(e.z, new Vector3(0f, 0f, 1f));
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
