@@ -284,10 +284,12 @@ namespace UnityEngine
     /// <summary>Casts against the active colliders' spheres.</summary>
     public static class Physics
     {
+        static IEnumerable<Collider> Colliders(int layerMask) =>
+            Host.Active<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0);
         static IEnumerable<RaycastHit> Cast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             var d = direction.normalized;
-            foreach (var c in Host.Active<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
+            foreach (var c in Colliders(layerMask))
             {
                 var toCentre = c.transform.position - origin;
                 float along = Vector3.Dot(toCentre, d);
@@ -303,8 +305,7 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
-            Host.Active<Collider>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0
-                && (c.transform.position - position).magnitude <= radius + c.radius).ToArray();
+            Colliders(layerMask).Where(c => (c.transform.position - position).magnitude <= radius + c.radius).ToArray();
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) =>
             Cast(origin, direction, maxDistance, layerMask).ToArray();
     }

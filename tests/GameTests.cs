@@ -33,11 +33,14 @@ public class GameTests
         Host.Run(0.1f);
     }
 
-    /// <summary>Loads the level and plays its mission dialog and cut scene through to driving.</summary>
-    static void Drive(int level)
+    /// <summary>Plays the mission dialog and cut scene through to driving.</summary>
+    static void PlayToDriving() => Play("click GamePlay PlayGame", "wait 1", "click GamePlay SkipBtnPressed", "wait 0.1");
+
+    /// <summary>Loads the level, with vehicle 2 chosen, and plays it through to driving.</summary>
+    static void Drive(int level, int levelsOpen = 1)
     {
-        Start("GamePlay", ("CurrentLevel", level), ("CurrentVehicle", 2));
-        Play("click GamePlay PlayGame", "wait 1", "click GamePlay SkipBtnPressed", "wait 0.1");
+        Start("GamePlay", ("CurrentLevel", level), ("CurrentVehicle", 2), ("LevelsOpen", levelsOpen));
+        PlayToDriving();
     }
 
     static string Output(Action act)
@@ -154,8 +157,7 @@ public class GameTests
     [Fact]
     public void DropOffCompletesOnlyWhenFullAndOnlyOnce()
     {
-        Start("GamePlay", ("CurrentLevel", 1), ("LevelsOpen", 3));
-        Play("click GamePlay PlayGame", "wait 1", "click GamePlay SkipBtnPressed", "wait 0.1");
+        Drive(1, levelsOpen: 3);
         // Leaving before the bar is full resets it, and nothing completes.
         Play("enter Player1 DropOff1", "stay Player1 DropOff1 2", "exit Player1 DropOff1", "wait 7");
         Assert.Equal(0, Fill("DropOffBar"));
@@ -263,7 +265,7 @@ public class GameTests
         Assert.Equal("100", TextOf("GoldText"));
         Play("click GameDialogs OnRestartBtnPressed", "wait 0.1");
         Assert.False(On("Coin1") || On("CoinMap1"));
-        Play("click GamePlay PlayGame", "wait 1", "click GamePlay SkipBtnPressed", "wait 0.1");
+        PlayToDriving();
         for (int i = 2; i <= 9; i++) Play("enter Coin" + i + " Player1");
         Assert.False(On("SuccessDialog"));
         Assert.True(Timer.TimerEnabled);
