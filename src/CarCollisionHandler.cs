@@ -135,7 +135,7 @@ public class CarCollisionHandler : MonoBehaviour
     }
     public void OnCollisionEnter(Collision colinfo)
     {
-        if (colinfo.gameObject.tag == "shouldGameOver")
+        if (colinfo.gameObject.tag == "shouldGameOver" && !_destructionParticles.activeSelf)
         {
             Debug.Log("should gameover");
             EnableDestructionComponents (true);

@@ -13,7 +13,8 @@ public class CoinsCollisionHandler : MonoBehaviour
     void Start()
     {
         // Seeds keys CoinStatus1 to CoinStatus10 with 0 when absent, so currentCoin should be 1 to
-        // 10 to match a saved key.
+        // 10 to match a saved key. Coins saved as collected count towards the ten.
+        totalCoins = 0;
         for (int i = 0; i <10; i++)
         {
             string coinStatus = "CoinStatus" + (i + 1);
@@ -23,6 +24,7 @@ public class CoinsCollisionHandler : MonoBehaviour
                 PlayerPrefs.SetInt(coinStatus, 0);
                 PlayerPrefs.Save();
             }
+            totalCoins = totalCoins + PlayerPrefs.GetInt(coinStatus);
         }
 
        int coin_Status1 =  PlayerPrefs.GetInt("CoinStatus" + currentCoin);
@@ -55,7 +57,7 @@ public class CoinsCollisionHandler : MonoBehaviour
                 Debug.Log("StocksManager.Instance.UpdateGold (100, true);");
                 _GamePlayHeaderHandler.UpdateGoldOnHeader();
             }
-              // totalCoins is static, so it counts pickups across all coin instances.
+              // totalCoins is static, so it counts collected coins across all coin instances.
               totalCoins = totalCoins + 1;
               if(totalCoins == 10)
               {

@@ -95,7 +95,7 @@ public class GamePlayHandler : MonoBehaviour, IGSSInAppPurchases
     }
     public void EnablePinLocation(bool status)
     {
-        _pinLocation.GetComponent<Animation>().enabled = false;
+        _pinLocation.GetComponent<Animation>().enabled = status;
     }
     public void EnableDropOffLocation(bool status)
     {

@@ -122,6 +122,7 @@ public class MiniGunScript : MonoBehaviour {
 		} else if (!gunStartFiring) {
 			newTarget = null;
 			once = false;
+			StopCoroutine("spawnEmptyBullets");
 			firing = false;
 			stopping = true;
 			GetComponent<AudioSource>().Stop();
@@ -173,9 +174,7 @@ public class MiniGunScript : MonoBehaviour {
 	void fireBarrel_Rotation()
 	{
 		miniGun_FrontSideRotator.transform.Rotate(
-			new Vector3(miniGun_FrontSideRotator.transform.rotation.x,
-				miniGun_FrontSideRotator.transform.rotation.y,
-				miniGun_FrontSideRotator.transform.rotation.z+ Time.deltaTime*barrelRotationSpeed));
+			new Vector3(0, 0, Time.deltaTime*barrelRotationSpeed));
 	}
 	
 	void spawnParticle(Transform obj , Vector3 pos)
@@ -219,10 +218,10 @@ public class MiniGunScript : MonoBehaviour {
 
 						}
 
-						Vector3 direction = _hitColliders [closestHitCollider].transform.localPosition - transform.localPosition;
+						Vector3 direction = _hitColliders [closestHitCollider].transform.position - transform.position;
 
 						// sorting the array according to their distances
-						hits = Physics.RaycastAll (new Vector3 (transform.localPosition.x, transform.localPosition.y + yOffsetForRaycast, transform.localPosition.z), direction, radius, searchLayer)
+						hits = Physics.RaycastAll (new Vector3 (transform.position.x, transform.position.y + yOffsetForRaycast, transform.position.z), direction, radius, searchLayer)
 								.OrderBy (h => h.distance)
 										.ToArray ();
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop and scene loading, which the example drives: scenes
 // are builders registered in build order, and each frame runs the scripts' lifecycle methods,
-// coroutines, Invoke calls and delayed Destroys. Methods are found by name, private ones too.
+// coroutines (stopped by name), Invoke calls and delayed Destroys. Methods are found by name,
+// private ones too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,9 +117,13 @@ namespace UnityEngine
         /// <summary>Runs a coroutine to its next yield; null waits a frame, WaitForSeconds scaled time.</summary>
         internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
-            if (!Try(routine.MoveNext)) return;
+            if (!Try(routine.MoveNext))
+            {
+                owner.running.Remove(routine);
+                return;
+            }
             float wait = routine.Current is WaitForSeconds w ? w.seconds : 0f;
-            Later(owner, wait, () => { if (owner.gameObject.activeSelf) Step(owner, routine); });
+            Later(owner, wait, () => { if (owner.gameObject.activeSelf && owner.running.ContainsKey(routine)) Step(owner, routine); });
         }
 
         /// <summary>Calls a method by name on a script, if it has one taking that many arguments.

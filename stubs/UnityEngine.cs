@@ -113,9 +113,19 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awake, started;
+        internal readonly Dictionary<IEnumerator, string> running = new Dictionary<IEnumerator, string>();
 
-        public void StartCoroutine(IEnumerator routine) => Host.Step(this, routine);
-        public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Call(this, methodName));
+        public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
+        public void StartCoroutine(string methodName) => Begin((IEnumerator)Host.Call(this, methodName), methodName);
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var routine in running.Where(r => r.Value == methodName).Select(r => r.Key).ToList()) running.Remove(routine);
+        }
+        void Begin(IEnumerator routine, string methodName)
+        {
+            running[routine] = methodName;
+            Host.Step(this, routine);
+        }
         public void Invoke(string methodName, float time) => Host.Later(this, time, () => Host.Call(this, methodName));
     }
 
@@ -126,7 +136,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
 
         // Objects keep world positions; a parent only lists its children for GetChild.
-        public Vector3 localPosition => position;
         public Transform GetChild(int index) => children[index];
         public void SetParent(Transform parent) => parent.children.Add(this);
         public void Rotate(Vector3 eulers) => rotation = rotation * Quaternion.Euler(eulers);

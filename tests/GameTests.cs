@@ -26,7 +26,6 @@ public class GameTests
     {
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
-        CoinsCollisionHandler.totalCoins = 0;
         foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
         Scenes.Register();
         Host.Load(scene);
@@ -110,7 +109,7 @@ public class GameTests
         Assert.Equal(level <= 5, On("AnimatedRobot"));
         var all = new[] { "Bike1", "Bike2", "Bike3", "EnemyCar1", "EnemyCar2", "EnemyCar3", "EnemyCar4" };
         Assert.Equal(enemies, string.Join(" ", all.Where(On)));
-        Assert.False(O("Pin1_1").GetComponent<Animation>().enabled);
+        Assert.True(O("Pin1_1").GetComponent<Animation>().enabled);
     }
 
     [Theory]
@@ -274,6 +273,11 @@ public class GameTests
         Assert.False(Timer.TimerEnabled);
         Assert.Equal(1000, PlayerPrefs.GetInt("gold"));
         Assert.All(Enumerable.Range(1, 10), i => Assert.Equal(0, PlayerPrefs.GetInt("CoinStatus" + i)));
+        // A replay counts its ten coins afresh.
+        Play("click GameDialogs OnRestartBtnPressed", "wait 0.1");
+        PlayToDriving();
+        for (int i = 1; i <= 10; i++) Play("enter Coin" + i + " Player1");
+        Assert.True(On("SuccessDialog"));
     }
 
     [Fact]
