@@ -217,7 +217,7 @@ public class GamePlayHandler : MonoBehaviour, IGSSInAppPurchases
             {
                 // The RCC camera must be pointed at the car, since levels 6 to 10 drive the
                 // vehicle chosen in prefs.
-                FindObjectOfType<RCC_Camera> ().GetComponent<RCC_Camera> ()._playerCar = _playerVehicle [curntVehicle - 1].transform;
+                FindObjectOfType<RCC_Camera> ()._playerCar = _playerVehicle [curntVehicle - 1].transform;
             }
         }
         _cutSceneCamera [curntlvl - 1].SetActive (false);

@@ -179,7 +179,7 @@ public class MiniGunScript : MonoBehaviour {
 	
 	void spawnParticle(Transform obj , Vector3 pos)
 	{
-		GameObject _particle = (GameObject)Instantiate(fireParticle, pos,
+		GameObject _particle = Instantiate(fireParticle, pos,
 		                                               obj.rotation
 		                                               );
 		
@@ -189,7 +189,7 @@ public class MiniGunScript : MonoBehaviour {
 
 	void SpawnhealthCollider(Transform obj , Vector3 pos)
 	{
-		GameObject _particle = (GameObject)Instantiate(healthCollider, pos,
+		GameObject _particle = Instantiate(healthCollider, pos,
 		                                               obj.rotation
 		                                               );
 		

@@ -14,7 +14,7 @@ public class VehicleDelegates : MonoBehaviour //Instantiate Delegates
             if (instance == null) {
                 // Lazy lookup by scene search; stays null if no VehicleDelegates is in the loaded
                 // scene, and repeats the search on each access while null.
-                instance = FindObjectOfType(typeof(VehicleDelegates)) as VehicleDelegates;
+                instance = FindObjectOfType<VehicleDelegates>();
             } return instance;
         }
     }
