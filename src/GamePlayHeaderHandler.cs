@@ -13,7 +13,6 @@ public class GamePlayHeaderHandler : MonoBehaviour
 
     void Start()
     {
-        int curntlvl = PlayerPrefsHandler.GetCurrentLevel();
         // One health bar per enemy; GetEnemies reads the level GamePlayHandler set in OnEnable,
         // which runs before any Start in a loaded scene.
         for (int i = 0; i < _GamePlayHandler.GetEnemies(); i++)

@@ -59,7 +59,6 @@ public class MiniGunScript : MonoBehaviour {
 		curntLvl = PlayerPrefsHandler.GetCurrentLevel ();
 		
 		pst = bulletTracer.GetComponent<ParticleSystem> ();
-		ParticleSystem.EmissionModule em = pst.emission;
 	}
 	IEnumerator scanTarget()
 	{

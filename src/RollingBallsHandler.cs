@@ -3,9 +3,6 @@ using UnityEngine;
 public class RollingBallsHandler : MonoBehaviour {
   public GameObject rollingBalls;
 
-  public RollingBallsHandler () {
-  }
-
   // Use this for initialization
   void Start () {
 		
