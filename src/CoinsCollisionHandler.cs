@@ -27,10 +27,10 @@ public class CoinsCollisionHandler : MonoBehaviour
             totalCoins = totalCoins + PlayerPrefs.GetInt(coinStatus);
         }
 
-       int coin_Status1 =  PlayerPrefs.GetInt("CoinStatus" + currentCoin);
-        Debug.Log("OuterLoop" + coin_Status1);
+       int savedStatus =  PlayerPrefs.GetInt("CoinStatus" + currentCoin);
+        Debug.Log("OuterLoop" + savedStatus);
         // A saved 1 means the coin was collected earlier, so it and its marker stay hidden.
-        if (coin_Status1 == 1)
+        if (savedStatus == 1)
         {
             gameObject.SetActive(false);
             _mapPoint.SetActive(false);
@@ -47,9 +47,9 @@ public class CoinsCollisionHandler : MonoBehaviour
             _mapPoint.SetActive(false);
 
             string coinStatus = "CoinStatus" + currentCoin;
-            int CoinStatusCCS = PlayerPrefs.GetInt(coinStatus);
+            int savedStatus = PlayerPrefs.GetInt(coinStatus);
             // Gold is paid only while the saved status is 0, so it is awarded once per coin.
-            if (CoinStatusCCS == 0)
+            if (savedStatus == 0)
             {
                 PlayerPrefs.SetInt("CoinStatus" + currentCoin, 1);
                 PlayerPrefs.Save();

@@ -48,7 +48,7 @@ public class MiniGunScript : MonoBehaviour {
 	public Transform robotObject;
 	public int yOffsetForRaycast;
 	public LayerMask searchLayer;
-	Vector3 dummy = Vector3.zero;
+	Vector3 aimDirection = Vector3.zero;
 	public float DetectorLength = 20000;
 	
 	public Transform[] _targetPositions;
@@ -155,9 +155,9 @@ public class MiniGunScript : MonoBehaviour {
 		}
 	}
 	
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool down)
 	{
-		if(temp)
+		if(down)
 			gunStartFiring = true;
 		else
 			gunStartFiring = false;
@@ -188,11 +188,11 @@ public class MiniGunScript : MonoBehaviour {
 
 	void SpawnhealthCollider(Transform obj , Vector3 pos)
 	{
-		GameObject _particle = Instantiate(healthCollider, pos,
+		GameObject _collider = Instantiate(healthCollider, pos,
 		                                               obj.rotation
 		                                               );
 		
-		Destroy(_particle , 1);
+		Destroy(_collider , 1);
 	}
 
 
@@ -224,7 +224,7 @@ public class MiniGunScript : MonoBehaviour {
 								.OrderBy (h => h.distance)
 										.ToArray ();
 
-						dummy = direction;
+						aimDirection = direction;
 
 						// this check will determin wether something is blocking the robot's senses
 						if (hits.Length >= 1 && hits [0].collider.gameObject.layer == 0 && !hits [0].collider.gameObject.CompareTag("Player")) {
