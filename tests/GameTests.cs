@@ -1,4 +1,4 @@
-// One test a job of DESIGN.md, played through the example's scenes and commands.
+// The game played through the example's scenes and commands.
 using System;
 using System.IO;
 using System.Linq;
