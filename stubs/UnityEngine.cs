@@ -29,8 +29,7 @@ namespace UnityEngine
             return copy;
         }
         public static void Destroy(Object obj, float t = 0f) => Host.Later(null, t, () => Host.Remove(obj));
-        public static Object FindObjectOfType(Type type) => Host.Active<Component>().FirstOrDefault(type.IsInstanceOfType);
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T FindObjectOfType<T>() where T : Object => Host.Active<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
